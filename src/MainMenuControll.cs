@@ -20,6 +20,7 @@ public class MainMenuControll : MonoBehaviour
 		// Keeps the display from dimming while the menu waits for input.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.RequestUserAuthorization (UserAuthorization.WebCam);
+		StartCoroutine (coroBangStart ());
 
 		_Do.onClick.AddListener (delegate {
 			if(isBlockButton) {

@@ -46,7 +46,10 @@ public class ShowUnityAd : MonoBehaviour
 
         // If no ad is ready, the player only sees an error toast and nothing is unlocked.
         if (Advertisement.IsReady(ZoneID))
+        {
             Advertisement.Show(ZoneID, options);
+            StartCoroutine(WaitForAd());
+        }
         else
             NativeFeatues.inst.ShowLongToast(Localization.inst.GetString("ErrAds"));
     }
@@ -81,7 +84,10 @@ public class ShowUnityAd : MonoBehaviour
         };
 
         if (Advertisement.IsReady(ZoneID))
+        {
             Advertisement.Show(ZoneID, options);
+            StartCoroutine(WaitForAd());
+        }
         else
             NativeFeatues.inst.ShowLongToast(Localization.inst.GetString("ErrAds"));
     }
