@@ -196,10 +196,12 @@ public class GameTests : GameTest
     public void ThePopupIgnoresTapsWhileItSlides()
     {
         ToGame();
-        Run("click Items", "click Power");
+        Run("click Items", "click Power", "click Items");
         Assert.False(Get<SelectedIconStatus>("Power").isSelected);
-        Run("wait 0.3", "click Power");
+        Assert.True(Get<SelectedIconStatus>("Items").isSelected);
+        Run("wait 0.3", "click Power", "wait 0.5");
         Assert.True(Get<SelectedIconStatus>("Power").isSelected);
+        Assert.Equal(3, Children("List").Length);
         Assert.False(Get<SelectedIconStatus>("Items").isSelected);
     }
 }

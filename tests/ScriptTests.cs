@@ -29,7 +29,7 @@ public class ScriptTests : GameTest
     {
         ToGame();
         Run("click ShareButton");
-        Assert.True(Printed("[Java] android.content.Intent.putExtra(android.content.Intent.EXTRA_TEXT, Share Real Drink Simulator #valvavio https://link.example/app)"));
+        Assert.True(Printed("[Java] android.content.Intent.putExtra(android.content.Intent.EXTRA_TEXT, Share " + Localization.inst.GetString("appName") + "#valvavio https://link.example/app)"));
         var stream = Engine.Log.Single(l => l.Contains("EXTRA_STREAM"));
         var path = stream.Split("java.io.File(")[1].TrimEnd(')');
         Assert.StartsWith(Application.persistentDataPath + "/img_", path);
