@@ -73,10 +73,8 @@ public static class Scenes
             new ItemsCalls { SpawnObject = Egg(), OnSpriteStatical = Sp("egg_icon"), KeyLockName = "item", keyLockIntName = "0" },
             new ItemsCalls { SpawnObject = Cup(), OnSpriteStatical = Sp("cup_icon"), KeyLockName = "item", keyLockIntName = "1", isLockStarted = true }
         };
-        var power = Btn("PowerButton", null, "power");
-        var icon = power.gameObject.AddComponent<SelectedIconStatus>();
-        icon.thisButton = power;
-        icon.thisIconImage = power.GetComponent<Image>();
+        // PowerCalls.Initialize gives the button its entry's sprites.
+        var power = Tab("PowerButton", null).thisButton;
         Go("Label", power.transform).AddComponent<TextPointer>().gameObject.AddComponent<Text>();
         saver.powerButton = Engine.Prefab(power.gameObject);
         var item = Btn("ItemButton", null, "item");

@@ -32,6 +32,9 @@ public abstract class GameTest
 
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
-    protected static GameObject[] Children(string name) =>
-        Enumerable.Range(0, Get<Transform>(name).childCount).Select(i => Get<Transform>(name).GetChild(i).gameObject).ToArray();
+    protected static GameObject[] Children(string name)
+    {
+        var parent = Get<Transform>(name);
+        return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject).ToArray();
+    }
 }
