@@ -102,7 +102,6 @@ public static class Scenes
         var root = Go("Microwave" + index, null);
         var mw = root.AddComponent<MicrowaveHandler>();
         mw.NumericSnd = index;
-        mw.isEmtyWave = true;
         mw.SpawnPoint = Point("SpawnPoint", root.transform, -40);
         mw.rectToSpawnObject = Point("Inside", root.transform, 0);
         mw.doorImage = Img("Door", root.transform, "door" + index);

@@ -98,9 +98,9 @@ public class MicrowaveHandler : MonoBehaviour
         WaveStartButton.onClick.AddListener(() =>
         {
             SoundController.Instance.Play("click", false);
-            // Start is refused while the door is open, after a clear, or after a burst. Otherwise
-            // each press switches between running and paused.
-            if (isOpenDoor||isEmtyWave || mwaveDestroyed)
+            // Start is refused while the door is open, with no item, after a clear, or after a
+            // burst. Otherwise each press switches between running and paused.
+            if (isOpenDoor||isEmtyWave || mwaveDestroyed || ActualObject == null)
             {
                 return;
             }

@@ -288,6 +288,11 @@ public class spawnObject : MonoBehaviour
         else if(isPouseCoro && ActualityTime < listObjectInMWave[listObjectInMWave.Count-1].need_time_to_destroy && !needMassDestroy)
         {
             isPouseCoro = false;
+            // Before the first threshold no fade has started, so there is nothing to resume.
+            if (index == 0)
+            {
+                return;
+            }
             foreach(objectItem o in listObjectInMWave.Where( t=> listObjectInMWave.IndexOf(t)< index-1))
             {
                 o.destroyObject.SetActive(false);

@@ -23,7 +23,7 @@ namespace UnityEngine.Advertisements
         /// <summary>For tests only: one video becomes ready, and ends with the given result.</summary>
         public static void MakeReady(ShowResult result) => ready = result;
 
-        public static void Initialize(string gameId) { }
+        public static void Initialize(string gameId, bool testMode) { }
 
         public static bool IsReady(string placementId) => ready != null;
 

@@ -184,7 +184,7 @@ public class GameTests : GameTest
         ToGame();
         PlaceItem(2);
         var stages = Get<spawnObject>("Cup(Clone)").listObjectInMWave.Select(s => s.destroyObject.GetComponent<Image>()).ToArray();
-        Run("click Start", "wait 5.5");
+        Run("click Start", "click Start", "click Start", "wait 5.5");
         Assert.Equal(new[] { 0.0, 0.0, 1.0 }, stages.Select(s => Math.Round(s.color.a, 3)));
         Assert.True(stages.All(s => s.gameObject.activeSelf));
         Assert.True(Printed("[Sound] play snd4"));

@@ -35,6 +35,8 @@ public class ScriptTests : GameTest
         Assert.StartsWith(Application.persistentDataPath + "/img_", path);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(path).Take(4));
         Assert.Contains(Engine.Log, l => l.StartsWith("[Java] com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser("));
+        Run("call Share Share.OnShareSimpleText Hello");
+        Assert.Equal("[Java] android.content.Intent.setType(text/plain)", Engine.Log.Last(l => l.Contains("setType")));
     }
 
     [Fact]
