@@ -13,12 +13,12 @@ public class GameController : MonoBehaviour
     public static GameController Instance;
     public Button ClearButton;
 
-    public void OnInitBang(GameObject acyualityBangObject)
+    public void OnInitBang(GameObject actualityBangObject)
     {
         // Each raiser copies the event into a local before the null check, so a handler that
         // unsubscribes between the check and the call cannot make it throw.
         InstantiateBang initBang = InitBang;
-        if (initBang != null) initBang(acyualityBangObject);
+        if (initBang != null) initBang(actualityBangObject);
     }
 
     public void OnInitWaveObj()
@@ -98,7 +98,7 @@ public class GameController : MonoBehaviour
     public event Reset ResetEvent;
 
 
-    public delegate void InstantiateBang(GameObject acyualityBangObject);
+    public delegate void InstantiateBang(GameObject actualityBangObject);
     public delegate void InstantiateObject();
 
     public delegate void StartGame();

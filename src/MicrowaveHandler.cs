@@ -60,17 +60,17 @@ public class MicrowaveHandler : MonoBehaviour
 
     public bool isEmtyWave;
     
-    public void activeAndDeActiveDoor(bool needMirroe = false)
+    public void activeAndDeActiveDoor(bool needMirror = false)
     {
         // Toggles rather than sets, so each call flips the door. The sound, both door images and
-        // the button sprite follow the new state. needMirroe also makes the popup refresh its
+        // the button sprite follow the new state. needMirror also makes the popup refresh its
         // items.
         isOpenDoor = !isOpenDoor;
         SoundController.Instance.Play((isOpenDoor ? "Open" : "Close") + NumericSnd, false);
         doorImage.gameObject.SetActive(!isOpenDoor);
         doorOpennedImage.gameObject.SetActive(isOpenDoor);
         setDoorSP(isOpenDoor);
-        if (needMirroe)
+        if (needMirror)
         {
             popupHandler.Instance.SetActiveItems();
         }
@@ -134,7 +134,7 @@ public class MicrowaveHandler : MonoBehaviour
                 SoundController.Instance.Stop("idle" + NumericSnd);
                 if (ActualObject != null)
                 {
-                    ActualObject.setPouse();
+                    ActualObject.setPause();
                 }
             }
             setStartSP(waveStarted);
@@ -201,7 +201,7 @@ public class MicrowaveHandler : MonoBehaviour
             floatTimeText.text = "00:" + TimeFromSecond.ToString("00");
         };
 
-        GameController.Instance.InitBang += (AO) =>
+        GameController.Instance.InitBang += (actualityBangObject) =>
         {
             if(waveStarted){return;}
             // A new item placed after a burst, or over an existing item, first resets the
@@ -220,7 +220,7 @@ public class MicrowaveHandler : MonoBehaviour
                 isEmtyWave = true;
             }
 
-            GameObject insObj = Instantiate(AO, rectToSpawnObject);
+            GameObject insObj = Instantiate(actualityBangObject, rectToSpawnObject);
             // The local position of SpawnPoint is copied as is, so the item lines up only if
             // SpawnPoint sits in the same space as the children of rectToSpawnObject.
             insObj.GetComponent<RectTransform>().localPosition = SpawnPoint.localPosition;
@@ -287,7 +287,7 @@ public class MicrowaveHandler : MonoBehaviour
         setStartSP(false);
         if (ActualObject != null)
         {
-            ActualObject.setPouse();
+            ActualObject.setPause();
         }
     }
 

@@ -44,7 +44,7 @@ public class spawnObject : MonoBehaviour
 
     Coroutine coroMain;
     bool isDestroy;
-    bool isPouseCoro;
+    bool isPauseCoro;
     public float ActualityTime;
     public int coroIndexer;
     public ParticleSystem ps;
@@ -86,7 +86,7 @@ public class spawnObject : MonoBehaviour
         while (!isDestroy)
         {
             // Paused time is not counted, because ActualityTime only grows after this loop.
-            while (isPouseCoro)
+            while (isPauseCoro)
             {
                 yield return new WaitForEndOfFrame();
             }
@@ -98,8 +98,8 @@ public class spawnObject : MonoBehaviour
             {
                 var lastObject = listObjectInMWave[coroIndexer];
 
-                var cao = listObjectInMWave[coroIndexer - 1];
-                cao.destroyObject.SetActive(false);
+                var previousObject = listObjectInMWave[coroIndexer - 1];
+                previousObject.destroyObject.SetActive(false);
 
                 foreach (objectItem s in listObjectInMWave.Where(t => t.destroyObject != lastObject.destroyObject))
                 {
@@ -285,9 +285,9 @@ public class spawnObject : MonoBehaviour
             image.DOColor(lastColor, (listObjectInMWave[index].need_time_to_destroy - ActualityTime));
 
         }
-        else if(isPouseCoro && ActualityTime < listObjectInMWave[listObjectInMWave.Count-1].need_time_to_destroy && !needMassDestroy)
+        else if(isPauseCoro && ActualityTime < listObjectInMWave[listObjectInMWave.Count-1].need_time_to_destroy && !needMassDestroy)
         {
-            isPouseCoro = false;
+            isPauseCoro = false;
             // Before the first threshold no fade has started, so there is nothing to resume.
             if (index == 0)
             {
@@ -303,7 +303,7 @@ public class spawnObject : MonoBehaviour
             lastColor.a = 0f;
             image.DOKill();
             // ForceInit takes the starting color now, so the fade continues from the alpha frozen
-            // by setPouse.
+            // by setPause.
             image.DOColor(lastColor, (listObjectInMWave[index].need_time_to_destroy - ActualityTime)).ForceInit();
 
             image = listObjectInMWave[index].destroyObject.GetComponent<Image>();
@@ -316,12 +316,12 @@ public class spawnObject : MonoBehaviour
     /// <summary>
     /// Freezes every fade at its current alpha; a later NextStep call restarts them.
     /// </summary>
-    public void setPouse()
+    public void setPause()
     {
         foreach (objectItem i in listObjectInMWave)
         {
             i.destroyObject.GetComponent<Image>().DOKill();
         }
-        isPouseCoro = true;
+        isPauseCoro = true;
     }
 }

@@ -70,9 +70,9 @@ namespace Calls
             var spriteState = onButtonClicked.spriteState;
             spriteState.pressedSprite = OnSpriteSelected;
             onButtonClicked.spriteState = spriteState;
-            var SelectedIconStatus = onButtonClicked.GetComponent<SelectedIconStatus>();
-            SelectedIconStatus.staticSprite = OnSpriteStatical;
-            SelectedIconStatus.selectSprite = OnSpriteSelected;
+            var selectedIconStatus = onButtonClicked.GetComponent<SelectedIconStatus>();
+            selectedIconStatus.staticSprite = OnSpriteStatical;
+            selectedIconStatus.selectSprite = OnSpriteSelected;
             // This highlights only the entry that matches the current microwave power.
             onButtonClicked.GetComponent<SelectedIconStatus>()
                 .SetSelect(thisPowerType == GlobalStats.GlobalObserver.ActualPowerMicroWave);

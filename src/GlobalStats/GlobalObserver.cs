@@ -78,7 +78,7 @@ namespace GlobalStats
             }
         }
 
-        public static void LoggerErrorgSay(string textLog)
+        public static void LoggerErrorSay(string textLog)
         {
             if (needLogs && Application.isEditor)
             {
