@@ -2,7 +2,6 @@ using System;
 using GlobalStats;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// Scene-wide event hub. The On methods raise the events below for subscribers such as

@@ -12,7 +12,6 @@ public class MainMenuControll : MonoBehaviour
 	bool isBlockButton;
 	public Image bangImage;
 	public Sprite twoSP;
-	static TweenCallback bo;
 
 
 	void Start ()

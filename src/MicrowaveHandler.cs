@@ -4,7 +4,6 @@ using System.Linq;
 using GlobalStats;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = System.Object;
 
 /// <summary>
 /// Drives one microwave: the door, the start button, the countdown and the item inside. waveStarted

@@ -59,8 +59,7 @@ public static class MyUtils
 
     public static void SaveBool(string name, bool value)
     {
-        int withoutName = value ? 1 : 0;
-        PlayerPrefs.SetInt(name, withoutName);
+        PlayerPrefs.SetInt(name, value ? 1 : 0);
     }
 
     /// <summary>
@@ -73,7 +72,6 @@ public static class MyUtils
             SaveBool(name, false);
             return false;
         }
-        int gameOver = PlayerPrefs.GetInt(name);
-        return gameOver == 1;
+        return PlayerPrefs.GetInt(name) == 1;
     }
 }

@@ -19,7 +19,7 @@ public class NativeFeatues : MonoBehaviour
             DontDestroyOnLoad(gameObject);
             nativeJavaClass = new AndroidJavaClass("ozgurgorgulu.unitydeviceinfoplugin.Native");
             AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = (AndroidJavaObject) unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             nativeJavaClass.CallStatic("SetContext", activity);
         } else {
             Destroy(gameObject);

@@ -30,9 +30,8 @@ public class Selector : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 		// first run, so renaming the object resets its lock state.
 		if (PlayerPrefs.HasKey(gameObject.name))
         {
-            var tmpVal = PlayerPrefs.GetInt(gameObject.name);
 			// A stored 0 means locked and any other value means unlocked. The ad reward writes 1.
-			isLock = tmpVal == 0 ? true : false;
+			isLock = PlayerPrefs.GetInt(gameObject.name) == 0;
         }
         else
             PlayerPrefs.SetInt(gameObject.name, isLock ? 0 : 1);
@@ -64,7 +63,7 @@ public class Selector : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
 			// A locked choice opens the unlock popup keyed by the object name, and the ad callback
 			// later finds this object by that same name.
-			global::popup.inst.Init(gameObject.name);
+			popup.inst.Init(gameObject.name);
 		}
 		else
 		Loadgame(numberBag);

@@ -46,18 +46,18 @@ public class popupHandler : MonoBehaviour
         // Starts hidden, so the first tap on either button slides it in.
         moverPopup.localPosition = hidenPoint.localPosition;
 
-        itemSS.thisButton.onClick.AddListener(new UnityEngine.Events.UnityAction(()=> 
+        itemSS.thisButton.onClick.AddListener(()=> 
         {
             
             SoundController.Instance.Play("click");
             if (mWave.waveStarted)
                 return;
             SetActiveItems(true);
-        })) ;
+        });
 
 
 
-        powerSS.thisButton.onClick.AddListener(new UnityEngine.Events.UnityAction(()=> 
+        powerSS.thisButton.onClick.AddListener(()=> 
         {
             // Checked before the click sound, so taps during a slide are silent; the item button
             // plays the sound first and lets SetActiveItems do this check.
@@ -131,7 +131,7 @@ public class popupHandler : MonoBehaviour
                 }
             }
        
-        }));
+        });
 
       
 

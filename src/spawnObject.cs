@@ -80,7 +80,7 @@ public class spawnObject : MonoBehaviour
 
         // Alpha change per tick. A second-stage time of 2 gives 1/2 * 0.05 = 0.025, which is 40
         // ticks or 2 s to go from 0 to 1.
-        float timeStep = 1.0f /listObjectInMWave[1].need_time_to_destroy * 1f*0.05f;
+        float timeStep = 1.0f /listObjectInMWave[1].need_time_to_destroy * 0.05f;
         Debug.Log("timeStep " + timeStep);
         bool needAlpha = true;
         while (!isDestroy)
@@ -173,7 +173,7 @@ public class spawnObject : MonoBehaviour
 
                 // Spreads the fade over the gap between thresholds. Thresholds of 2 and 5 give 1/3
                 // * 0.05 ≈ 0.0167 per tick.
-                timeStep = (1.0f / (listObjectInMWave[coroIndexer].need_time_to_destroy - listObjectInMWave[coroIndexer - 1].need_time_to_destroy)) * 1f*0.05f;
+                timeStep = (1.0f / (listObjectInMWave[coroIndexer].need_time_to_destroy - listObjectInMWave[coroIndexer - 1].need_time_to_destroy)) * 0.05f;
                 Debug.Log("timeStep " + timeStep);
                 // Without mass destroy, the final stage still cross-fades instead of bursting.
                 if(!needMassDestroy)
@@ -196,8 +196,8 @@ public class spawnObject : MonoBehaviour
                 lastColor.a += timeStep;
                 image.color = lastColor;
             }
-            ActualityTime += 1*0.05f;
-            yield return new WaitForSeconds(1f*0.05f);
+            ActualityTime += 0.05f;
+            yield return new WaitForSeconds(0.05f);
 
         }
     }
