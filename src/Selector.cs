@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using GlobalStats;
 
 

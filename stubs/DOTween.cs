@@ -94,9 +94,3 @@ namespace DG.Tweening
         }
     }
 }
-
-namespace DG.Tweening.Plugins.Options
-{
-    /// <summary>Only here so that the namespace Selector imports exists.</summary>
-    public struct VectorOptions { }
-}
