@@ -74,8 +74,7 @@ namespace Calls
             selectedIconStatus.staticSprite = OnSpriteStatical;
             selectedIconStatus.selectSprite = OnSpriteSelected;
             // This highlights only the entry that matches the current microwave power.
-            onButtonClicked.GetComponent<SelectedIconStatus>()
-                .SetSelect(thisPowerType == GlobalStats.GlobalObserver.ActualPowerMicroWave);
+            selectedIconStatus.SetSelect(thisPowerType == GlobalStats.GlobalObserver.ActualPowerMicroWave);
             onButtonClicked.onClick.AddListener(() =>
             {
                 SoundController.Instance.Play("click");
